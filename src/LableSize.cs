@@ -1,0 +1,9 @@
+namespace Sunburst
+{
+    enum LableSize
+    {
+        Small,
+        Medium,
+        Large
+    }
+}

@@ -220,12 +220,14 @@ namespace Sunburst
         }
 
         /// <summary>
-        /// Requires prepare to have run first, because donutPieList is null until then. Radius
-        /// grows by one ring width per level; for example, Medium with ring level 3 gives 80 + 25*3
-        /// = 155.
+        /// Before prepare, donutPieList is null and there is nothing to redraw; prepare then builds
+        /// the segments at the chosen size. Radius grows by one ring width per level; for example,
+        /// Medium with ring level 3 gives 80 + 25*3 = 155.
         /// </summary>
         private void redraw()
         {
+            if (donutPieList == null)
+                return;
             foreach (DonutPie pie in donutPieList)
             {
                 pie.CentreX = drawParams.CenterX;

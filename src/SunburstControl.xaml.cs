@@ -149,8 +149,7 @@ namespace Sunburst
         }
 
         /// <summary>
-        /// Must be called after all records are added and before show or any size change, since
-        /// both walk donutPieList.
+        /// Must be called after all records are added and before show, which walks donutPieList.
         /// </summary>
         public void prepare()
         {
@@ -231,7 +230,10 @@ namespace Sunburst
         private void redraw()
         {
             // Only geometry depends on size. The angles stay valid, so prepare is not rerun. Each
-            // radius is recomputed from the slice's ring level.
+            // radius is recomputed from the slice's ring level. Before prepare there is nothing to
+            // redraw; prepare then builds the segments at the chosen size.
+            if (donutPieList == null)
+                return;
             foreach(DonutPie dp in donutPieList)
             {
                 dp.CentreX = drawParams.CenterX;

@@ -186,6 +186,10 @@ namespace Sunburst.ArchSunburst
 
         private void redraw()
         {
+            // Before prepare there is nothing to redraw; prepare then builds the segments at the
+            // chosen size.
+            if (donutPieList == null)
+                return;
             foreach (DonutPie pie in donutPieList)
             {
                 pie.CentreX = drawParams.CenterX;

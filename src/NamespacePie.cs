@@ -16,9 +16,9 @@ namespace Sunburst
         private List<TypePie> typeList;
         private DrawingParams drawParams;
 
-        public NamespacePie(string p, PieType pieType, DrawingParams drawParams, SmellPie parent)
+        public NamespacePie(string name, PieType pieType, DrawingParams drawParams, SmellPie parent)
         {
-            this.text = p;
+            this.text = name;
             this.count = 0;
             this.typeList = new List<TypePie>();
             this.ringLevel = 3;

@@ -14,9 +14,9 @@ namespace Sunburst
 
         private DrawingParams drawParams;
 
-        public PrinciplePie(string p, DrawingParams drawParams, UserControl control)
+        public PrinciplePie(string name, DrawingParams drawParams, UserControl control)
         {
-            this.text = p;
+            this.text = name;
             this.count = 0;
             this.smellsList = new List<SmellPie>();
             this.ringLevel = 1;

@@ -14,9 +14,9 @@ namespace Sunburst
     {
         private DrawingParams drawParams;
 
-        public TypePie(string p, PieType pieType, DrawingParams drawParams, NamespacePie parent)
+        public TypePie(string name, PieType pieType, DrawingParams drawParams, NamespacePie parent)
         {
-            this.text = p;
+            this.text = name;
             this.count = 0;
             this.ringLevel = 4;
             this.pieType = pieType;

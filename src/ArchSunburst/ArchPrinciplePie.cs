@@ -14,9 +14,9 @@ namespace Sunburst.ArchSunburst
 
         private DrawingParams drawParams;
 
-        public ArchPrinciplePie(string p, DrawingParams drawParams, UserControl control)
+        public ArchPrinciplePie(string name, DrawingParams drawParams, UserControl control)
         {
-            text = p;
+            text = name;
             count = 0;
             smellsList = new List<AssemblyPie>();
             ringLevel = 1;

@@ -36,13 +36,11 @@ namespace Sunburst
             {
                 // The record type must match the pie type. A mismatched record makes this cast
                 // throw InvalidCastException.
-                DesignSmellItemRecord item2 = (DesignSmellItemRecord)item;
-                smellPie = getPie(item2);
+                smellPie = getPie((DesignSmellItemRecord)item);
             }
             else
             {
-                ImplSmellItemRecord item2 = (ImplSmellItemRecord)item;
-                smellPie = getPie(item2);
+                smellPie = getPie((ImplSmellItemRecord)item);
             }
             if (smellPie == null)
             {
@@ -166,15 +164,15 @@ namespace Sunburst
             // of 12 starting at 90 gives 90 + 3 * 360 / 12 = 180.
             this.endAngle = startAngle + (double)this.count * 360.0 / (double)totalCount;
             int subCount = getSubCount();
-            double num = startAngle;
-            double num2 = num;
+            double subStartAngle = startAngle;
+            double subEndAngle = subStartAngle;
             foreach (SmellPie current in this.smellsList)
             {
                 // Children share the parent's span by count. Spanning 90 to 180 with child counts
                 // 1 and 2 gives 90 to 120 and 120 to 180.
-                num2 = num + (double)current.count * (this.endAngle - startAngle) / (double)subCount;
-                current.prepare(num, num2);
-                num = num2;
+                subEndAngle = subStartAngle + (double)current.count * (this.endAngle - startAngle) / (double)subCount;
+                current.prepare(subStartAngle, subEndAngle);
+                subStartAngle = subEndAngle;
             }
             // Returned so the next category starts where this one ends.
             return this.endAngle;
@@ -182,12 +180,12 @@ namespace Sunburst
 
         private int getSubCount()
         {
-            int num = 0;
+            int subCount = 0;
             foreach (SmellPie current in this.smellsList)
             {
-                num += current.count;
+                subCount += current.count;
             }
-            return num;
+            return subCount;
         }
 
         internal List<DonutPie> getDonutPieList(List<DonutPie> donutPieList)

@@ -32,13 +32,11 @@ namespace Sunburst
             NamespacePie namespacePie = null;
             if (isDesignSmellPieType(this.pieType))
             {
-                DesignSmellItemRecord item2 = (DesignSmellItemRecord)item;
-                namespacePie = getPie(item2);
+                namespacePie = getPie((DesignSmellItemRecord)item);
             }
             else
             {
-                ImplSmellItemRecord item2 = (ImplSmellItemRecord)item;
-                namespacePie = getPie(item2);
+                namespacePie = getPie((ImplSmellItemRecord)item);
             }
             if (namespacePie == null)
             {
@@ -92,26 +90,26 @@ namespace Sunburst
             this.startAngle = startAngle;
             this.endAngle = endAngle;
             int subCount = getSubCount();
-            double num = startAngle;
-            double num2 = num;
+            double subStartAngle = startAngle;
+            double subEndAngle = subStartAngle;
             foreach (NamespacePie current in this.namespaceList)
             {
                 // For example, a parent spanning 90 to 180 with child counts 1 and 2 gives 90 to
                 // 120 and 120 to 180.
-                num2 = num + (double)current.count * (endAngle - startAngle) / (double)subCount;
-                current.prepare(num, num2);
-                num = num2;
+                subEndAngle = subStartAngle + (double)current.count * (endAngle - startAngle) / (double)subCount;
+                current.prepare(subStartAngle, subEndAngle);
+                subStartAngle = subEndAngle;
             }
         }
 
         private int getSubCount()
         {
-            int num = 0;
+            int subCount = 0;
             foreach (NamespacePie current in this.namespaceList)
             {
-                num += current.count;
+                subCount += current.count;
             }
-            return num;
+            return subCount;
         }
 
         internal List<DonutPie> getDonutPieList(List<DonutPie> donutPieList)

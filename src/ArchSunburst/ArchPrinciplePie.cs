@@ -102,27 +102,27 @@ namespace Sunburst.ArchSunburst
             // gives 0 + 2 * 360 / 8 = 90.
             this.endAngle = startAngle + (double)this.count * 360.0 / (double)totalCount;
             int subCount = getSubCount();
-            double num = startAngle;
-            double num2 = num;
+            double subStartAngle = startAngle;
+            double subEndAngle = subStartAngle;
             foreach (AssemblyPie current in this.smellsList)
             {
                 // Children split this span by count. The last one ends at endAngle because their
                 // counts sum to this count.
-                num2 = num + (double)current.count * (this.endAngle - startAngle) / (double)subCount;
-                current.prepare(num, num2);
-                num = num2;
+                subEndAngle = subStartAngle + (double)current.count * (this.endAngle - startAngle) / (double)subCount;
+                current.prepare(subStartAngle, subEndAngle);
+                subStartAngle = subEndAngle;
             }
             return this.endAngle;
         }
 
         private int getSubCount()
         {
-            int num = 0;
+            int subCount = 0;
             foreach (AssemblyPie current in this.smellsList)
             {
-                num += current.count;
+                subCount += current.count;
             }
-            return num;
+            return subCount;
         }
 
         internal List<DonutPie> getDonutPieList(List<DonutPie> donutPieList)

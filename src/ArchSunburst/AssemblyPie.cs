@@ -53,24 +53,24 @@ namespace Sunburst.ArchSunburst
             this.startAngle = startAngle;
             this.endAngle = endAngle;
             int subCount = getSubCount();
-            double num = startAngle;
-            double num2 = num;
+            double subStartAngle = startAngle;
+            double subEndAngle = subStartAngle;
             foreach (ArchNamespacePie current in this.namespaceList)
             {
-                num2 = num + (double)current.count * (endAngle - startAngle) / (double)subCount;
-                current.prepare(num, num2);
-                num = num2;
+                subEndAngle = subStartAngle + (double)current.count * (endAngle - startAngle) / (double)subCount;
+                current.prepare(subStartAngle, subEndAngle);
+                subStartAngle = subEndAngle;
             }
         }
 
         private int getSubCount()
         {
-            int num = 0;
+            int subCount = 0;
             foreach (ArchNamespacePie current in this.namespaceList)
             {
-                num += current.count;
+                subCount += current.count;
             }
-            return num;
+            return subCount;
         }
 
         internal List<DonutPie> getDonutPieList(List<DonutPie> donutPieList)

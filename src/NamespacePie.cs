@@ -144,8 +144,7 @@ namespace Sunburst
             pie.StartAngle = this.startAngle;
             pie.EndAngle = this.endAngle;
 
-            LinearGradientBrush brush = this.getBrush();
-            pie.Fill = brush;
+            pie.Fill = this.getBrush();
             pie.HighlightFill = this.getHighlightFill();
 
             donutPieList.Add(pie);

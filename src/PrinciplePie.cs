@@ -162,7 +162,7 @@ namespace Sunburst
             }
             // The slice is proportional to this pie's share of all records. For example, count 3
             // of 12 starting at 90 gives 90 + 3 * 360 / 12 = 180.
-            this.endAngle = startAngle + (double)this.count * 360.0 / (double)totalCount;
+            this.endAngle = startAngle + this.count * 360.0 / totalCount;
             int subCount = getSubCount();
             double subStartAngle = startAngle;
             double subEndAngle = subStartAngle;
@@ -170,7 +170,7 @@ namespace Sunburst
             {
                 // Children share the parent's span by count. Spanning 90 to 180 with child counts
                 // 1 and 2 gives 90 to 120 and 120 to 180.
-                subEndAngle = subStartAngle + (double)current.count * (this.endAngle - startAngle) / (double)subCount;
+                subEndAngle = subStartAngle + current.count * (this.endAngle - startAngle) / subCount;
                 current.prepare(subStartAngle, subEndAngle);
                 subStartAngle = subEndAngle;
             }

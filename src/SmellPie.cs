@@ -96,7 +96,7 @@ namespace Sunburst
             {
                 // For example, a parent spanning 90 to 180 with child counts 1 and 2 gives 90 to
                 // 120 and 120 to 180.
-                subEndAngle = subStartAngle + (double)current.count * (endAngle - startAngle) / (double)subCount;
+                subEndAngle = subStartAngle + current.count * (endAngle - startAngle) / subCount;
                 current.prepare(subStartAngle, subEndAngle);
                 subStartAngle = subEndAngle;
             }
@@ -124,8 +124,7 @@ namespace Sunburst
             donutPie.DonutWidth = this.drawParams.DonutWidth;
             donutPie.StartAngle = this.startAngle;
             donutPie.EndAngle = this.endAngle;
-            LinearGradientBrush brush = getBrush();
-            donutPie.Fill = brush;
+            donutPie.Fill = getBrush();
             donutPie.HighlightFill = getHighlightFill();
             donutPieList.Add(donutPie);
             foreach (NamespacePie current in this.namespaceList)

@@ -44,8 +44,7 @@ namespace Sunburst.ArchSunburst
             donutPie.DonutWidth = drawParams.DonutWidth;
             donutPie.StartAngle = startAngle;
             donutPie.EndAngle = endAngle;
-            LinearGradientBrush brush = getBrush();
-            donutPie.Fill = brush;
+            donutPie.Fill = getBrush();
             donutPie.HighlightFill = getHighlightFill();
             donutPieList.Add(donutPie);
             return donutPieList;

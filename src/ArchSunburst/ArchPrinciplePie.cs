@@ -100,7 +100,7 @@ namespace Sunburst.ArchSunburst
             }
             // This is the pie's share of the full circle. For example, count 2 of 8 starting at 0
             // gives 0 + 2 * 360 / 8 = 90.
-            this.endAngle = startAngle + (double)this.count * 360.0 / (double)totalCount;
+            this.endAngle = startAngle + this.count * 360.0 / totalCount;
             int subCount = getSubCount();
             double subStartAngle = startAngle;
             double subEndAngle = subStartAngle;
@@ -108,7 +108,7 @@ namespace Sunburst.ArchSunburst
             {
                 // Children split this span by count. The last one ends at endAngle because their
                 // counts sum to this count.
-                subEndAngle = subStartAngle + (double)current.count * (this.endAngle - startAngle) / (double)subCount;
+                subEndAngle = subStartAngle + current.count * (this.endAngle - startAngle) / subCount;
                 current.prepare(subStartAngle, subEndAngle);
                 subStartAngle = subEndAngle;
             }

@@ -57,7 +57,7 @@ namespace Sunburst.ArchSunburst
             double subEndAngle = subStartAngle;
             foreach (ArchNamespacePie current in this.namespaceList)
             {
-                subEndAngle = subStartAngle + (double)current.count * (endAngle - startAngle) / (double)subCount;
+                subEndAngle = subStartAngle + current.count * (endAngle - startAngle) / subCount;
                 current.prepare(subStartAngle, subEndAngle);
                 subStartAngle = subEndAngle;
             }

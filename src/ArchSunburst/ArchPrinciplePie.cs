@@ -10,7 +10,7 @@ namespace Sunburst.ArchSunburst
     /// </summary>
     class ArchPrinciplePie : IPie
     {
-        private List<AssemblyPie> smellsList;
+        private List<AssemblyPie> assemblyList;
 
         private DrawingParams drawParams;
 
@@ -18,7 +18,7 @@ namespace Sunburst.ArchSunburst
         {
             text = name;
             count = 0;
-            smellsList = new List<AssemblyPie>();
+            assemblyList = new List<AssemblyPie>();
             ringLevel = 1;
             pieType = getPieType();
             this.drawParams = drawParams;
@@ -38,7 +38,7 @@ namespace Sunburst.ArchSunburst
                 // A child is created only when none has this project name, so project names stay
                 // unique among the children.
                 pie = new AssemblyPie(archItem.projectName, pieType, drawParams, this);
-                smellsList.Add(pie);
+                assemblyList.Add(pie);
             }
             pie.addSmell(item);
         }
@@ -79,7 +79,7 @@ namespace Sunburst.ArchSunburst
 
         private AssemblyPie getPie(ArchSmellItemRecord item)
         {
-            foreach (AssemblyPie current in smellsList)
+            foreach (AssemblyPie current in assemblyList)
             {
                 if (current.text.Equals(item.projectName))
                 {
@@ -104,7 +104,7 @@ namespace Sunburst.ArchSunburst
             int subCount = getSubCount();
             double subStartAngle = startAngle;
             double subEndAngle = subStartAngle;
-            foreach (AssemblyPie current in this.smellsList)
+            foreach (AssemblyPie current in this.assemblyList)
             {
                 // Children split this span by count. The last one ends at endAngle because their
                 // counts sum to this count.
@@ -118,7 +118,7 @@ namespace Sunburst.ArchSunburst
         private int getSubCount()
         {
             int subCount = 0;
-            foreach (AssemblyPie current in this.smellsList)
+            foreach (AssemblyPie current in this.assemblyList)
             {
                 subCount += current.count;
             }
@@ -143,7 +143,7 @@ namespace Sunburst.ArchSunburst
             donutPie.HighlightFill = getHighlightFill();
             donutPie.Fill = getBrush();
             donutPieList.Add(donutPie);
-            foreach (AssemblyPie current in this.smellsList)
+            foreach (AssemblyPie current in this.assemblyList)
             {
                 donutPieList = current.getDonutPieList(donutPieList);
             }

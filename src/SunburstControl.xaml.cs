@@ -156,10 +156,10 @@ namespace Sunburst
             int totalCount = getTotalCount();
             // The order fixes the layout. Abstraction starts at 0 and each next category starts at
             // the angle the previous one returned. If nothing was added, every range is empty.
-            double end = abstractionPie.prepare(totalCount, 0.0);
-            double end2 = encapsulationPie.prepare(totalCount, end);
-            double end3 = modularizationPie.prepare(totalCount, end2);
-            hierarchyPie.prepare(totalCount, end3);
+            double abstractionEnd = abstractionPie.prepare(totalCount, 0.0);
+            double encapsulationEnd = encapsulationPie.prepare(totalCount, abstractionEnd);
+            double modularizationEnd = modularizationPie.prepare(totalCount, encapsulationEnd);
+            hierarchyPie.prepare(totalCount, modularizationEnd);
             // The list is rebuilt on each call, so prepare can be repeated after more records
             // arrive.
             donutPieList = new List<DonutPie>();

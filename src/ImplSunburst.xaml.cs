@@ -12,7 +12,7 @@ namespace Sunburst
     public partial class ImplSunburst : UserControl
     {
         /// <summary>
-        /// Callback type used to hand a hover or click query out of the chart to the host.
+        /// Callback type used to hand a click query out of the chart to the host.
         /// </summary>
         public delegate void InvokeQuery(Query q);
 

@@ -8,7 +8,8 @@ namespace Sunburst
 {
     /// <summary>
     /// Values must match the incoming record's smellName exactly, because ImplSunburst.addSmell
-    /// compares them with Equals. Only the first eleven are routed by this chart.
+    /// and ArchSunburst.addSmell compare them with Equals. ImplSunburst routes the first eleven,
+    /// ArchSunburst the last seven.
     /// </summary>
     class SmellConstants
     {

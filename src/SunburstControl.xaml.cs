@@ -55,9 +55,9 @@ namespace Sunburst
 
         private void setDrawingParams()
         {
-            // The grid side is twice the centre, and the outermost ring (level 3) ends at Radius +
-            // 3 * DonutWidth inside it. Small gives 70 + 60 = 130 within 150, Medium 155 within
-            // 180, and Large 180 within 210.
+            // The grid side is twice the centre, and the outermost ring (level 4) ends at Radius +
+            // 4 * DonutWidth, on the grid's edge. Small gives 70 + 80 = 150, Medium 180 and Large
+            // 210.
             if (selectedSize.Equals(LableSize.Small))
             {
                 drawParams.CenterX = 150;
